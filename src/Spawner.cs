@@ -36,7 +36,6 @@ public class Spawner : MonoBehaviour
     //          This will probably need a drastic change
     void Update()
     {
-        // Random.Range(0,5) on ints never returns 5, so extragun is never picked.
         GameObject[] items = {engineObject ,meteorObject ,
                                 bombGunObject,cannonObject,
                                 splitCannonObject,extragun};
@@ -54,7 +53,7 @@ public class Spawner : MonoBehaviour
             } else {
                 n = 1;
             }
-            int which = Random.Range(0,5);
+            int which = Random.Range(0,items.Length);
             // Spawn distance follows the camera size, placing items past the visible edges however
             // far the view is zoomed out.
             screenPos.x = Random.Range(cameraSize * 2.5f, cameraSize * 3f) * n;
