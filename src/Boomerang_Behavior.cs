@@ -42,7 +42,7 @@ public class Boomerang_Behavior : MonoBehaviour
                 StickyObject z = collision.gameObject.GetComponent<StickyObject>();
                 PlayerDamage damage = collision.gameObject.GetComponent<PlayerDamage>();
                 if(z != null) {
-                    z.Detach(collision);
+                    z.Detach(GetComponent<Collider2D>());
                 }
 
                 if (damage != null) {

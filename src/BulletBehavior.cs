@@ -29,7 +29,7 @@ public class BulletBehavior : MonoBehaviour
             StickyObject z = collision.gameObject.GetComponent<StickyObject>();
             PlayerDamage damage = collision.gameObject.GetComponent<PlayerDamage>();
             if(z != null) {
-                z.Detach(collision);
+                z.Detach(GetComponent<Collider2D>());
             }
 
             if (damage != null) {

@@ -68,7 +68,7 @@ public class splitShot_Behavior : MonoBehaviour {
             PlayerDamage d = collision.gameObject.GetComponent<PlayerDamage>();
 
             //deal damage and detach
-            if (s != null) s.Detach(collision);
+            if (s != null) s.Detach(GetComponent<Collider2D>());
             if (d != null) d.Damage(BulletDamage);
 
             //delete self
