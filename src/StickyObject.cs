@@ -179,8 +179,9 @@ public class StickyObject : MonoBehaviour
                 gameObject.layer = LayerMask.NameToLayer("player2");
             }
             // check if parent has movable mass
-            if (rigBod != null) {
-                // Mass, thrust and spin are added back for each object the walk claims.
+            if (rigBod != null && rigBod != playerRigBod) {
+                // Mass, thrust and spin are added back for each part the walk claims; the ship's
+                // own body already holds the base.
                 playerRigBod.mass += rigBod.mass;
             }
             // check if parent has an engine
