@@ -332,10 +332,12 @@ public class GroupManager
         // remove all neutral objects
         ArrayList removeList = new ArrayList();
         // Parts the walk never reached stay neutral; they are cut loose and taken off the list
-        // afterwards, since the list cannot change while being looped over.
+        // afterwards, since the list cannot change while being looped over. Being neutral already,
+        // they get their cooldown here rather than from DetachAll.
         foreach(StickyObject z in list) {
             if(z.affinity == StickyObject.Affinity.Neutral) {
                 removeList.Add(z);
+                z.currentCooldown = z.maxCooldown;
                 z.DetachAll();
             }
         }
