@@ -49,5 +49,9 @@ namespace UnityEngine {
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) {
             Host.ignored.Add(Host.Pair(collider1, collider2));
         }
+
+        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) {
+            return Host.ignored.Contains(Host.Pair(collider1, collider2));
+        }
     }
 }
