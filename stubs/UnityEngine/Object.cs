@@ -6,7 +6,7 @@ namespace UnityEngine {
 
     public class Object {
         static int lastId;
-        internal readonly int id = ++lastId;
+        internal int id = ++lastId;
         internal bool destroyed;
         public string name;
 
@@ -20,6 +20,13 @@ namespace UnityEngine {
             }
             Component c = original as Component;
             return c.gameObject.Clone(position, rotation).components[c.gameObject.components.IndexOf(c)] as T;
+        }
+
+        // A copy with its own id, as a clone is a new object.
+        internal Object Copy() {
+            Object copy = (Object)MemberwiseClone();
+            copy.id = ++lastId;
+            return copy;
         }
 
         // Takes effect at the end of the frame.
@@ -72,7 +79,7 @@ namespace UnityEngine {
             copy.activeSelf = activeSelf;
             copy.components.Clear();
             foreach (Component c in components) {
-                Component part = c.Copy();
+                Component part = (Component)c.Copy();
                 part.gameObject = copy;
                 if (part is MonoBehaviour script) {
                     script.started = false;
@@ -92,8 +99,6 @@ namespace UnityEngine {
         public Transform transform => gameObject.transform;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-        internal Component Copy() => (Component)MemberwiseClone();
     }
 
     // Positions are kept in world space; a child does not follow its parent by itself.
