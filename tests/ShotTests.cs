@@ -40,17 +40,19 @@ public class ShotTests {
     }
 
     [Fact]
-    public void BulletPassesItsOwnLayerAndHitsTheOtherShip() {
+    public void BulletPassesItsCannonAndItsLayerAndHitsTheOtherShip() {
         GameObject ship2 = null, cannon = null, part = null;
         Load(() => {
             (_, ship2) = Ships(-5, 2);
-            cannon = Cannon(-4.1f, 0, -90, Arena.Bullet());
-            part = Arena.Part("Part", new Vector3(-3.2f, 0, 0));
+            // A tiny cannon on player 1's ship, so its bullet starts inside it and inside part.
+            cannon = Cannon(-4.5f, 0, -90, Arena.Bullet());
+            cannon.transform.localScale = new Vector3(.1f, .1f, 1);
+            part = Arena.Part("Part", new Vector3(-4, 0, 0));
         });
         Frames(2);
         GameObject bullet = Assert.Single(Clones("Bullet"));
         Assert.Equal(LayerMask.NameToLayer("player1"), bullet.layer);
-        Frames(40);
+        Frames(50);
 
         Assert.False(bullet);
         Assert.Same(cannon.transform.parent, part.transform.parent);
