@@ -42,13 +42,16 @@ public static class Program {
             CameraControl.GetCameraSize(), banner ? "  " + banner.name.Replace("(Clone)", "") : ""));
     }
 
-    // Position and heading in degrees, counter-clockwise from up.
+    // Position and heading.
     static string Ship(GameObject ship) {
         if (!ship || !ship.activeInHierarchy) {
             return "gone";
         }
-        Vector3 up = ship.transform.up;
-        double heading = (Math.Atan2(-up.x, up.y) * 180 / Math.PI + 360) % 360;
-        return string.Format(CultureInfo.InvariantCulture, "{0} {1:F0}deg", (Vector2)ship.transform.position, heading);
+        return string.Format(CultureInfo.InvariantCulture, "{0} {1:F0}deg", (Vector2)ship.transform.position, Heading(ship.transform.up));
+    }
+
+    // Degrees counter-clockwise from up, 0 to 360.
+    public static double Heading(Vector2 direction) {
+        return (Math.Atan2(-direction.x, direction.y) * 180 / Math.PI + 360) % 360;
     }
 }

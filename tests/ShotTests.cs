@@ -11,8 +11,7 @@ public class ShotTests {
     const float Speed = 50 / .1f / 60;
 
     static float Heading(GameObject shot) {
-        Vector2 v = shot.GetComponent<Rigidbody2D>().velocity;
-        return (float)Math.Round((Math.Atan2(-v.x, v.y) * 180 / Math.PI + 360) % 360);
+        return (float)Math.Round(Program.Heading(shot.GetComponent<Rigidbody2D>().velocity));
     }
 
     [Fact]

@@ -85,11 +85,12 @@ namespace UnityEngine {
         }
 
         static void Step() {
-            foreach (GameObject g in scene.Where(g => g.activeInHierarchy)) {
+            GameObject[] active = scene.Where(g => g.activeInHierarchy).ToArray();
+            foreach (GameObject g in active) {
                 g.GetComponent<Rigidbody2D>()?.Step(deltaTime);
             }
             // Sweep along x: only colliders whose spans meet are compared.
-            CircleCollider2D[] all = scene.Where(g => g.activeInHierarchy)
+            CircleCollider2D[] all = active
                 .SelectMany(g => g.components.OfType<CircleCollider2D>())
                 .OrderBy(c => c.transform.position.x - Radius(c)).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();

@@ -12,8 +12,9 @@ namespace UnityEngine {
         public static Camera main {
             get {
                 foreach (GameObject g in Host.objects) {
-                    if (g.tag == "MainCamera" && g.GetComponent<Camera>() != null) {
-                        return g.GetComponent<Camera>();
+                    Camera camera = g.GetComponent<Camera>();
+                    if (g.tag == "MainCamera" && camera != null) {
+                        return camera;
                     }
                 }
                 return null;
