@@ -34,15 +34,15 @@ public class Bomb_Behaviour : MonoBehaviour
         pos.y += dir.y;
         pos.z = 0;
 
-        // Destroy only takes effect after this frame, so the loop below still runs and each shot
-        // gets this bomb as its owner.
+        // Destroy only takes effect after this frame, so the loop below still runs; each shot gets
+        // the bomb's cannon as its owner, since the bomb is gone before the shots' Start reads it.
         Destroy(gameObject);
         GameObject[] bullets = new GameObject[8]; 
 
          for (int i = 0; i < 8; i++) {
             
             bullets[i] = Instantiate(bulletReference,pos,Quaternion.identity);
-            bullets[i].GetComponent<BulletBehavior>().myCannon = gameObject;
+            bullets[i].GetComponent<BulletBehavior>().myCannon = myCannon;
             Rigidbody2D r_body = bullets[i].GetComponent<Rigidbody2D> ();
             // Eight shots 45 degrees apart make a full ring: 0, 45, 90 and so on up to 315.
             Vector3 dir2 = Quaternion.Euler(0,0,45 * i) * dir;

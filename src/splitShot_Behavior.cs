@@ -38,11 +38,11 @@ public class splitShot_Behavior : MonoBehaviour {
 
         //delete self
         Destroy(gameObject);
-        GameObject b1 = (GameObject)Instantiate(bulletReference, bPos,new Quaternion());
-        // Destroy takes effect at the end of the frame, so this reference is still valid here.
-        b1.GetComponent<BulletBehavior>().myCannon = gameObject;
-        GameObject b2 = (GameObject)Instantiate(bulletReference, bPos, new Quaternion());
-        b2.GetComponent<BulletBehavior>().myCannon = gameObject;
+        GameObject b1 = (GameObject)Instantiate(bulletReference, bPos,Quaternion.identity);
+        // This shot is gone before the new bullets' Start reads their owner, so they get its cannon.
+        b1.GetComponent<BulletBehavior>().myCannon = myCannon;
+        GameObject b2 = (GameObject)Instantiate(bulletReference, bPos, Quaternion.identity);
+        b2.GetComponent<BulletBehavior>().myCannon = myCannon;
 
         Rigidbody2D r1 = b1.GetComponent<Rigidbody2D>();
         Rigidbody2D r2 = b2.GetComponent<Rigidbody2D>();

@@ -82,7 +82,8 @@ public class ShotTests {
         Load(() => {
             (_, ship2) = Ships(-5, 20);
             ship2.transform.position = new Vector3(20, 2.5f, 0);
-            Cannon(0, 0, 0, shot);
+            // On player 1's ship, so the bullets it splits into take player 1's layer.
+            Cannon(-5, .9f, 0, shot);
             Cannon(20, 0, 0, shot);
         });
         Frames(2);
@@ -93,9 +94,9 @@ public class ShotTests {
         Assert.Equal(80, ship2.GetComponent<PlayerDamage>().getHealth());
         // One unit ahead of where the shot flew for 31 frames.
         Assert.Equal(new[] { 45f, 315f }, Clones("Bullet").Select(Heading).OrderBy(h => h));
-        Assert.All(Clones("Bullet"), b => Near(new Vector3(0, 1 + 31 * Speed / 60 + 1, 0), b.transform.position));
+        Assert.All(Clones("Bullet"), b => Near(new Vector3(-5, 1.9f + 31 * Speed / 60 + 1, 0), b.transform.position));
         Frames(2);
-        Assert.All(Clones("Bullet"), b => Assert.Equal(11, b.layer));
+        Assert.All(Clones("Bullet"), b => Assert.Equal(LayerMask.NameToLayer("player1"), b.layer));
         Assert.Equal(2, Clones("Bullet").Count);
     }
 
@@ -125,7 +126,8 @@ public class ShotTests {
         StringWriter log = new StringWriter();
         Load(() => {
             Ships();
-            Cannon(0, 0, 0, Arena.Bomb());
+            // On player 1's ship, so the burst takes player 1's layer and its bullets pass each other.
+            Cannon(-5, .9f, 0, Arena.Bomb());
         });
         Frames(2);
         Assert.Equal(11, Assert.Single(Clones("Bomb")).layer);
@@ -142,5 +144,6 @@ public class ShotTests {
         Assert.Equal(new[] { 0f, 45f, 90f, 135f, 180f, 225f, 270f, 315f }, Clones("Bullet").Select(Heading).OrderBy(h => h));
         Frames(3);
         Assert.Equal(8, Clones("Bullet").Count);
+        Assert.All(Clones("Bullet"), b => Assert.Equal(LayerMask.NameToLayer("player1"), b.layer));
     }
 }
