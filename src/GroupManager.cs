@@ -300,7 +300,7 @@ public class GroupManager
             // Everything in the list is first set neutral so the walk from the ship below can
             // claim again only parts still linked to it.
             z.affinity = StickyObject.Affinity.Neutral;
-            z.gameObject.layer = LayerMask.NameToLayer("player1");
+            z.gameObject.layer = LayerMask.NameToLayer("neutral");
         }
 
         // restart parent system
