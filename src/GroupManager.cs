@@ -70,7 +70,9 @@ public class GroupManager
             
         }
         // The base thrust and spin read here are what resetPlayer restores, so this must run
-        // before any parts add to them.
+        // before any parts add to them. A new ship starts with an empty fleet; the last round's
+        // parts are gone with the reloaded level.
+        player1.Clear();
         P1Ship = ship;
         P1RigBod = P1Ship.GetComponent<Rigidbody2D>();
         P1Thrust = P1Ship.thrust_force;
@@ -87,6 +89,7 @@ public class GroupManager
         if (player1 == null || player2 == null) {
             initialize();
         }
+        player2.Clear();
         P2Ship = ship;
         P2RigBod = P2Ship.GetComponent<Rigidbody2D>();
         P2Thrust = P2Ship.thrust_force;

@@ -32,10 +32,9 @@ public class FleetTests {
             part = Arena.Part("Part", new Vector3(-5, 3, 0));
             part.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -3);
         });
-        int before = GroupManager.GetPlayer1NumParts();
         Frames(60);
 
-        Assert.Equal(before + 1, GroupManager.GetPlayer1NumParts());
+        Assert.Equal(1, GroupManager.GetPlayer1NumParts());
         Assert.Equal(player1, part.layer);
         Assert.Same(ship1.transform, part.transform.parent);
         Assert.Equal(.5f + .2f, Mass(ship1), 4);

@@ -29,6 +29,8 @@ public class RoundTests {
             hud = Arena.Hud(ship1, ship2);
             part = Arena.Part("Part", new Vector3(-5, .9f, 0));
         });
+        // Player 2 wins holding a part, which the next round's fleet must not count.
+        Arena.Part("Part", new Vector3(5, .9f, 0));
         Frames(2);
         GameObject dead = ship1, freed = part;
         dead.GetComponent<PlayerDamage>().Damage(25);
@@ -49,12 +51,13 @@ public class RoundTests {
         Assert.False(dead);
         Assert.Empty(Clones("Player 2 wins"));
         Assert.True(ship1.activeInHierarchy);
+        Frames(1);
+        Assert.Equal((1, 0), (GroupManager.GetPlayer1NumParts(), GroupManager.GetPlayer2NumParts()));
     }
 
     [Fact]
     public void CameraCentresOnTheShipsAndZoomsToHalfTheirDistance() {
         GameObject ship2 = null;
-        // Half their distance, about 8.9, stays above the floor of the fleets the other tests leave.
         Load(() => {
             GameObject ship1 = Arena.Ship(true, new Vector3(-8, 2, 0));
             ship2 = Arena.Ship(false, new Vector3(8, -6, 0));
