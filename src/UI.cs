@@ -25,7 +25,7 @@ public class UI : MonoBehaviour {
     /// Counted in frames, not seconds, so the pause before restarting depends on frame rate; 600
     /// frames is 10 seconds at 60 fps.
     /// </summary>
-    private int countDOwn = 600;
+    private int countDown = 600;
 	// Use this for initialization
 	void Start () {
         //instantiate components
@@ -73,10 +73,10 @@ public class UI : MonoBehaviour {
         }
         else
         {
-            countDOwn--;
+            countDown--;
             // Counts down only while gameOver is set, so reset runs once per round; the reload
             // creates a fresh UI with the counter back at 600.
-            if (countDOwn == 0) reset();
+            if (countDown == 0) reset();
         }
 	}
 
