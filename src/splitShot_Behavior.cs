@@ -38,10 +38,10 @@ public class splitShot_Behavior : MonoBehaviour {
 
         //delete self
         Destroy(gameObject);
-        GameObject b1 = (GameObject)Instantiate(bulletReference, bPos,Quaternion.identity);
+        GameObject b1 = Instantiate(bulletReference, bPos,Quaternion.identity);
         // This shot is gone before the new bullets' Start reads their owner, so they get its cannon.
         b1.GetComponent<BulletBehavior>().myCannon = myCannon;
-        GameObject b2 = (GameObject)Instantiate(bulletReference, bPos, Quaternion.identity);
+        GameObject b2 = Instantiate(bulletReference, bPos, Quaternion.identity);
         b2.GetComponent<BulletBehavior>().myCannon = myCannon;
 
         Rigidbody2D r1 = b1.GetComponent<Rigidbody2D>();
