@@ -276,7 +276,7 @@ public class GroupManager
     //          possible attributes that can/could determine if they can join: shape, color, sides
     //
     public static bool canStick(StickyObject obj1, StickyObject obj2) {
-        // Always false; nothing in the shown code calls it.
+        // Always false; nothing calls it.
         return false;
     }
 
