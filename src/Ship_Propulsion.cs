@@ -52,11 +52,11 @@ public class Ship_Propulsion : MonoBehaviour
             vertical = Input.GetAxis("Vertical2");
             horizontal = Input.GetAxis("Horizontal2"); 
         }
-        float inv;
+        float speed;
         Vector2 velo = r_body.velocity;
         // solid drag
-        inv = Mathf.Sqrt(Mathf.Pow(velo.x,2) + Mathf.Pow(velo.y,2));
-        r_body.drag = inv * drag_factor;
+        speed = Mathf.Sqrt(Mathf.Pow(velo.x,2) + Mathf.Pow(velo.y,2));
+        r_body.drag = speed * drag_factor;
 
         // Main Thrust system
         if(vertical > 0) {
